@@ -126,8 +126,9 @@ public class Scene
                 Host.Frame(1 / 60f, touches);
                 break;
             case "key":
-                Input.axes[word[1]] = Number(word[2]);
-                if (Number(word[2]) != 0)
+                float value = Number(word[2]);
+                Input.axes[word[1]] = value;
+                if (value != 0)
                 {
                     Input.buttons.Add(word[1]);
                 }
