@@ -35,6 +35,7 @@ public class Destination : MonoBehaviour
             stop.fillAmount += 0.12f * Time.deltaTime;
             if (stop.fillAmount == 1)
             {
+                stay = false;
                 _wait();
 
             }

@@ -80,11 +80,11 @@ public class busController : MonoBehaviour
         speedFactor = bus.GetComponent<Rigidbody>().velocity.magnitude / lowSteerAtSpeed;    //  For speed factor we check our car velocity with its lowSteerAtSpeed
         currentSteerAngel = Mathf.Lerp(lowSteerAngel, highSteerAngel, speedFactor);          //  For current steering we are linear interpolate between lowSteerAngel nd highSteerAngel
 
-        // Example: 60 rpm at deltaTime 0.02 turns the mesh 60/6·360·0.02 = 72 degrees this frame.
-        Wheel_FL_Transform.Rotate(Wheel_FL.rpm / 6 * 360 * Time.deltaTime, 0, 0);       //  this code is for wheel and tyre rotation and it is optional
-        Wheel_FR_Transform.Rotate(Wheel_FR.rpm / 6 * 360 * Time.deltaTime, 0, 0);
-        Wheel_BL_Transform.Rotate(Wheel_BL.rpm / 6 * 360 * Time.deltaTime, 0, 0);
-        Wheel_BR_Transform.Rotate(Wheel_BR.rpm / 6 * 360 * Time.deltaTime, 0, 0);
+        // Example: 60 rpm at deltaTime 0.02 turns the mesh 60/60·360·0.02 = 7.2 degrees this frame.
+        Wheel_FL_Transform.Rotate(Wheel_FL.rpm / 60 * 360 * Time.deltaTime, 0, 0);       //  this code is for wheel and tyre rotation and it is optional
+        Wheel_FR_Transform.Rotate(Wheel_FR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+        Wheel_BL_Transform.Rotate(Wheel_BL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+        Wheel_BR_Transform.Rotate(Wheel_BR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
 
         var angles = Wheel_FL_Transform.localEulerAngles;
         // Mesh yaw follows the collider steer angle, less the mesh's own z angle.

@@ -65,6 +65,14 @@ public class JobTests
         float x = s.destination.characterAnim.transform.position.x;
         s.Run("wait 0.05");
         Assert.Equal(x + 0.3f, s.destination.characterAnim.transform.position.x, 3);
+
+        // The full timer starts one wait only: the next stop's fill is not reset by a late one.
+        GameObject next = new GameObject("Point");
+        next.AddComponent<Collider>();
+        next.AddComponent<Renderer>().material = new Material();
+        s.Run("enter Point");
+        s.Run("wait 1");
+        Assert.Equal(0.12f, s.destination.stop.fillAmount, 3);
     }
 
     [Fact]
@@ -154,7 +162,7 @@ public class JobTests
         s = Play("rpm 60", "touch began btn_right", "wait 0.02");
         Assert.Equal(16, s.wheels[0].steerAngle, 3);
         Assert.Equal(16, s.controller.Wheel_FL_Transform.localEulerAngles.y, 3);
-        Assert.Equal(120, s.controller.Wheel_FR_Transform.localEulerAngles.x, 3);
+        Assert.Equal(12, s.controller.Wheel_FR_Transform.localEulerAngles.x, 3);
     }
 
     [Fact]
