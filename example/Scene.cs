@@ -93,7 +93,7 @@ public class Scene
         return wheel;
     }
 
-    static GameObject Marker(string name)
+    public static GameObject Marker(string name)
     {
         GameObject marker = new GameObject(name);
         marker.AddComponent<Collider>();

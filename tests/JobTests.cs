@@ -67,9 +67,7 @@ public class JobTests
         Assert.Equal(x + 0.3f, s.destination.characterAnim.transform.position.x, 3);
 
         // The full timer starts one wait only: the next stop's fill is not reset by a late one.
-        GameObject next = new GameObject("Point");
-        next.AddComponent<Collider>();
-        next.AddComponent<Renderer>().material = new Material();
+        Scene.Marker("Point");
         s.Run("enter Point");
         s.Run("wait 1");
         Assert.Equal(0.12f, s.destination.stop.fillAmount, 3);
