@@ -48,7 +48,7 @@ public class Destination : MonoBehaviour
     {
         if (other.name.Equals("Point") || other.name.Equals("Point2"))
         {
-            other.GetComponent<Renderer>().material.color = Color.green; ;
+            other.GetComponent<Renderer>().material.color = Color.green;
             if (other.GetComponent<Renderer>().material.color == Color.green)
             {
                 // The marker tagged "destination" ends the level instead of starting the timer.
@@ -80,11 +80,11 @@ public class Destination : MonoBehaviour
     }
     public void _wait()
     {
-        StartCoroutine(MyMethod());
+        StartCoroutine(LetPassengerOff());
 
 
     }
-    IEnumerator MyMethod()
+    IEnumerator LetPassengerOff()
     {
         yield return new WaitForSeconds(2);
         mainCanvas.SetActive(false);
@@ -106,7 +106,7 @@ public class Destination : MonoBehaviour
         manager.ShowMenu(show_level);
 
         yield return new WaitForSeconds(1);
-        ShowUnityAd();
+        ShowInterstitialAd();
 
        
 
@@ -116,7 +116,7 @@ public class Destination : MonoBehaviour
         Time.timeScale = 0;
 
     }
-    private void ShowUnityAd()
+    private void ShowInterstitialAd()
     {
 
         ConsoliAds.Instance.ShowInterstitial(4);
