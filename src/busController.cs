@@ -88,11 +88,11 @@ public class busController : MonoBehaviour
 
         var angles = Wheel_FL_Transform.localEulerAngles;
         // Mesh yaw follows the collider steer angle, less the mesh's own z angle.
-        angles.y = (Wheel_FL.steerAngle) - Wheel_FL_Transform.localEulerAngles.z;
+        angles.y = Wheel_FL.steerAngle - Wheel_FL_Transform.localEulerAngles.z;
         Wheel_FL_Transform.localEulerAngles = angles;
 
         var angles1 = Wheel_FR_Transform.localEulerAngles;
-        angles1.y = (Wheel_FR.steerAngle) - Wheel_FR_Transform.localEulerAngles.z;
+        angles1.y = Wheel_FR.steerAngle - Wheel_FR_Transform.localEulerAngles.z;
         Wheel_FR_Transform.localEulerAngles = angles1;
         // Each touch is raycast against the UI on its own, so a pedal and a steering button can be
         // held together. Only the topmost hit, results[0], decides.
