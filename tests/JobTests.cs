@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Plays the jobs of ../shared/JOBS.md through the example's scene, as the example does.
+/// Plays the game's jobs through the example's scene, as the example does.
 /// </summary>
 public class JobTests
 {
